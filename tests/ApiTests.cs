@@ -11,7 +11,7 @@ namespace Tests
         {
             using (var server = new TestServer())
             {
-                server.Handle = (request, body) => (200, "answer to " + request.HttpMethod);
+                server.Handle = request => (200, "answer to " + request.HttpMethod);
                 var api = new API();
                 Assert.Equal("answer to GET", await api.GetRequest(server.Url));
 
@@ -33,7 +33,7 @@ namespace Tests
         {
             using (var server = new TestServer())
             {
-                server.Handle = (request, body) => (500, "broken");
+                server.Handle = request => (500, "broken");
                 Assert.Null(await new API().GetRequest(server.Url));
             }
         }

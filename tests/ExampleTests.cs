@@ -54,7 +54,7 @@ namespace Tests
             }
             using (var server = new TestServer())
             {
-                server.Handle = (request, body) => (200, answer);
+                server.Handle = request => (200, answer);
                 File.WriteAllText(Path.Combine(updater, "test_url.txt"), server.Url);
                 SetVersion(version);
                 try

@@ -14,7 +14,7 @@ namespace Tests
     {
         readonly HttpListener listener = new HttpListener();
         public readonly string Url = "http://127.0.0.1:" + FreePort() + "/";
-        public Func<HttpListenerRequest, string, (int, string)> Handle = (request, body) => (200, "");
+        public Func<HttpListenerRequest, (int, string)> Handle = request => (200, "");
         public string Method, ContentType, Body;
 
         public TestServer()
@@ -41,7 +41,7 @@ namespace Tests
                 Method = context.Request.HttpMethod;
                 ContentType = context.Request.ContentType;
                 Body = new StreamReader(context.Request.InputStream).ReadToEnd();
-                var (status, answer) = Handle(context.Request, Body);
+                var (status, answer) = Handle(context.Request);
                 var bytes = Encoding.UTF8.GetBytes(answer);
                 context.Response.StatusCode = status;
                 context.Response.OutputStream.Write(bytes, 0, bytes.Length);
