@@ -19,7 +19,7 @@ namespace Tests
             Assert.Equal("{\"client_version\":\"1.1.5\"}", request);
             Assert.Contains("CURRENT_VERSION: 1.1.5", output);
             Assert.Contains("ENV: production", output);
-            Assert.Contains("URL_OF_API_CHECK_UPDATE: http://api.updates.example/apis/", output);
+            Assert.Contains("URL_OF_API_CHECK_UPDATE: https://api.updates.example/apis/", output);
             Assert.Contains("server_version: 1.2.0", output);
             Assert.Contains("is_update: True", output);
             Assert.Contains("is_force_update: False", output);
@@ -35,7 +35,7 @@ namespace Tests
             Assert.Equal("{\"client_version\":\"1.0.0\"}", request);
             Assert.Contains("CURRENT_VERSION: 1.0.0", output);
             Assert.Contains("ENV: staging", output);
-            Assert.Contains("URL_OF_API_CHECK_UPDATE: http://beta.api.updates.example/apis/", output);
+            Assert.Contains("URL_OF_API_CHECK_UPDATE: https://beta.api.updates.example/apis/", output);
             Assert.Contains("code 403, message client blocked", output);
         }
 

@@ -15,9 +15,11 @@ namespace Helpers
 
             try
             {
-                RegistryKey rk4 = Registry.CurrentUser.OpenSubKey(registrySubKeyPath);
-                object objVersion = rk4.GetValue(registryKey);
-                strVersion = objVersion.ToString();
+                using (RegistryKey rk4 = Registry.CurrentUser.OpenSubKey(registrySubKeyPath))
+                {
+                    object objVersion = rk4.GetValue(registryKey);
+                    strVersion = objVersion.ToString();
+                }
             }
             catch (Exception)
             {
@@ -44,7 +46,7 @@ namespace Helpers
         public static readonly string TEST_URL_PATH = Path.Combine(UPDATER_DIRECTORY, "test_url.txt");
         public static readonly string ENV = File.Exists(STAGING_FILE_PATH) ? STAGING_NAME : PRODUCTION_NAME;
 
-        public static string URL_SERVER = ENV == PRODUCTION_NAME ? "http://api.updates.example" : "http://beta.api.updates.example";
+        public static string URL_SERVER = ENV == PRODUCTION_NAME ? "https://api.updates.example" : "https://beta.api.updates.example";
         public static string URL_OF_API_CHECK_UPDATE = $"{URL_SERVER}/apis/school/apps/torbevik_edu_gen_4_windows/check_update/";
 
         public static int S_LOOP_CHECK_UPDATE = 36000;
