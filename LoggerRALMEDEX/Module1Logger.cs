@@ -15,9 +15,9 @@ namespace LoggerRALMEDEX
         private readonly ILog logger;
         public Module1Logger()
         {
-            var configFileDirectory = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "loggerRALMEDEX.config");
-            Console.WriteLine("LoggerRALMEDEX Module1Logger configFileDirectory:" + configFileDirectory);
-            XmlConfigurator.ConfigureAndWatch(new FileInfo(configFileDirectory));
+            var configFilePath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "loggerRALMEDEX.config");
+            Console.WriteLine("LoggerRALMEDEX Module1Logger configFileDirectory:" + configFilePath);
+            XmlConfigurator.ConfigureAndWatch(new FileInfo(configFilePath));
             // Output and level come from the config file's section for this name.
             logger = LogManager.GetLogger("Module1Logger");
         }

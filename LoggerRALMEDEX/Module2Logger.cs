@@ -15,9 +15,9 @@ namespace LoggerRALMEDEX
         private readonly ILog logger;
         public Module2Logger()
         {
-            var configFileDirectory = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "loggerRALMEDEX.config");
-            Console.WriteLine("LoggerRALMEDEX Module2Logger configFileDirectory:" + configFileDirectory);
-            XmlConfigurator.ConfigureAndWatch(new FileInfo(configFileDirectory));
+            var configFilePath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "loggerRALMEDEX.config");
+            Console.WriteLine("LoggerRALMEDEX Module2Logger configFileDirectory:" + configFilePath);
+            XmlConfigurator.ConfigureAndWatch(new FileInfo(configFilePath));
             // The config file must define this name for its messages to reach their own output.
             logger = LogManager.GetLogger("Module2Logger");
         }

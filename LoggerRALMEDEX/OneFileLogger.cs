@@ -15,10 +15,10 @@ namespace LoggerRALMEDEX
         private readonly ILog logger;
         public OneFileLogger() 
         {
-            var configFileDirectory = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "loggerRALMEDEX.config");            
-            Console.WriteLine("LoggerRALMEDEX OneFileLogger configFileDirectory:" + configFileDirectory);
+            var configFilePath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "loggerRALMEDEX.config");            
+            Console.WriteLine("LoggerRALMEDEX OneFileLogger configFileDirectory:" + configFilePath);
             // Module1Logger and Module2Logger configure the same repository from this same file.
-            XmlConfigurator.ConfigureAndWatch(new FileInfo(configFileDirectory));            
+            XmlConfigurator.ConfigureAndWatch(new FileInfo(configFilePath));            
             logger = LogManager.GetLogger("OneFileLogger");                        
         }
 
