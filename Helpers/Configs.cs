@@ -10,15 +10,14 @@ namespace Helpers
         public static string GetVersion()
         {
             string registrySubKeyPath = "SOFTWARE\\" + NEXTAEDU_GEN_4_NAME;
-            string registryKey = "Version";
+            string registryValueName = "Version";
             string strVersion = "";
 
             try
             {
-                using (RegistryKey rk4 = Registry.CurrentUser.OpenSubKey(registrySubKeyPath))
+                using (RegistryKey versionKey = Registry.CurrentUser.OpenSubKey(registrySubKeyPath))
                 {
-                    object objVersion = rk4.GetValue(registryKey);
-                    strVersion = objVersion.ToString();
+                    strVersion = versionKey.GetValue(registryValueName).ToString();
                 }
             }
             catch (Exception)
