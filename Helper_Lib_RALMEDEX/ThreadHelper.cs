@@ -18,7 +18,7 @@ namespace Helper_Lib_RALMEDEX
                 }
                 catch (Exception ex)
                 {
-                    logger.Error("Exception " + ex.Message.ToString());
+                    logger.Error("Exception " + ex.Message);
                 }
             });
         }
